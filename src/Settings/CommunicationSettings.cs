@@ -1,0 +1,58 @@
+using caltatra.DevTools.Serializer.XML;
+
+namespace caltatra.MPC.Settings
+{
+    /// <summary>
+    /// Communication settings for fenvaNor
+    /// </summary>
+    public class CommunicationSettings
+    {
+        /// <summary>
+        /// Creates a new Instance with default settings
+        /// </summary>
+        public CommunicationSettings()
+        {
+            WaitBetweenChecks = 800;
+            ReadOnlyNewDatasets = false;
+            ResetPointersAfterRead = false;
+        }
+
+		/// <summary>
+		/// wait between two stack tries to check if it's finished
+		/// </summary>
+		public int WaitBetweenChecks;
+
+		/// <summary>
+		/// read only datasets since last read
+		/// </summary>
+		public bool ReadOnlyNewDatasets;
+
+		/// <summary>
+		/// after read delete all datasets
+		/// </summary>
+		public bool ResetPointersAfterRead;
+
+        #region save/load mitsegmache
+
+        /// <summary>
+        /// Loads the user settings
+        /// </summary>
+        /// <returns>saved settings or default settings</returns>
+        public static CommunicationSettings LoadLocalSavedSettings()
+        {
+            CommunicationSettings _a = null;
+            if (!SaveSettings.Load<CommunicationSettings>("fenvaNor", ref _a))
+                _a = new CommunicationSettings();
+            return _a;
+        }
+
+        /// <summary>
+        /// Saves the user settings
+        /// </summary>
+        public void Save()
+        {
+            SaveSettings.Save<CommunicationSettings>("fenvaNor", this);
+        }
+        #endregion save/load mitsegmache
+    }
+}
