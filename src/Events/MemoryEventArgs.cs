@@ -108,6 +108,7 @@ namespace caltatra.MPC.Events
                         this.DatasetMemUsed = 0;
                         this.DatasetsTotal = 0;
                         this.LastRead = new DateTime();
+                        throw;
                     }
                     break;
                 default:

@@ -276,7 +276,7 @@ namespace caltatra.MPC.MPCParameters
                         startAdress += 0x40;
 
                         // Second part of rollover
-                        if (startAdress > LastDataAddress)
+                        if (startAdress >= LastDataAddress)
                             startAdress = POCKETminiConstants.DatasetAddress;
 
                         // create answer

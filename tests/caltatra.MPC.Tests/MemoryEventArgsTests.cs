@@ -46,12 +46,11 @@ namespace caltatra.MPC.Tests
         }
 
         [Fact]
-        public void POCKETworkHeader_NotValid_GivesAllZero()
+        public void POCKETworkHeader_NotValid_Throws()
         {
-            MemoryEventArgs memory = new MemoryEventArgs(ReaderTypes.POCKETwork_2017, Raw.Hex(POCKETwork_HEADER.Replace("0000 01", "0000 00")));
+            Exception error = Assert.Throws<Exception>(() => new MemoryEventArgs(ReaderTypes.POCKETwork_2017, Raw.Hex(POCKETwork_HEADER.Replace("0000 01", "0000 00"))));
 
-            Assert.Equal(new DateTime(), memory.LastRead);
-            Assert.Equal(0, memory.DatasetsTotal + memory.DatasetMemSize + memory.PercentageUsed);
+            Assert.Equal("Valid is 0x00 -> Not valid!", error.Message);
         }
 
         [Fact]
