@@ -70,7 +70,7 @@ namespace caltatra.MPC.Events
                     List<byte> workHeader = new List<byte>();
                     workHeader.AddRange(_readHeader);
 
-                    // set roller flag
+                    // set rollover flag
                     _head.SetRollOverFlagByte(workHeader[0]);
                     workHeader.RemoveAt(0);
 

@@ -126,7 +126,7 @@ namespace caltatra.MPC.MPCParameters
         {
             if (RollOverFlag)
             {
-                // robber flag is true
+                // rollover flag is true
 
                 if (_onlyNewDatasets && ReadPointer > WritePointer)
                 {
@@ -235,7 +235,7 @@ namespace caltatra.MPC.MPCParameters
                 int startAdress;
                 if (RollOverFlag)
                 {
-                    // robber flag set
+                    // rollover flag set
 
                     int bytesNeed = GetNumBytesToRead(_onlyNewDatasets);
 

@@ -193,7 +193,7 @@ namespace caltatra.MPC.MPCParameters
 
                 if (GetNumBytesToRead(_onlyNewDatasets) < 0x80)
                 {
-                    // Read less than 128 bytes -> Do it foro
+                    // Read less than 128 bytes -> Do it in one poll
                     cmd.Add(StdParams.GET_byte);
                     cmd.Add((byte)((startAdress & 0x00FF0000) >> 16));
                     cmd.Add((byte)((startAdress & 0x0000FF00) >> 8));

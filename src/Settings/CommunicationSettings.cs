@@ -32,7 +32,7 @@ namespace caltatra.MPC.Settings
 		/// </summary>
 		public bool ResetPointersAfterRead;
 
-        #region save/load mitsegmache
+        #region save/load
 
         /// <summary>
         /// Loads the user settings
@@ -53,6 +53,6 @@ namespace caltatra.MPC.Settings
         {
             SaveSettings.Save<CommunicationSettings>("fenvaNor", this);
         }
-        #endregion save/load mitsegmache
+        #endregion save/load
     }
 }
