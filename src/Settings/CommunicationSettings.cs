@@ -40,10 +40,10 @@ namespace caltatra.MPC.Settings
         /// <returns>saved settings or default settings</returns>
         public static CommunicationSettings LoadLocalSavedSettings()
         {
-            CommunicationSettings _a = null;
-            if (!SaveSettings.Load<CommunicationSettings>("fenvaNor", ref _a))
-                _a = new CommunicationSettings();
-            return _a;
+            CommunicationSettings _settings = null;
+            if (!SaveSettings.Load<CommunicationSettings>("fenvaNor", ref _settings))
+                _settings = new CommunicationSettings();
+            return _settings;
         }
 
         /// <summary>
