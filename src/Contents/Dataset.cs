@@ -122,7 +122,7 @@ namespace caltatra.MPC.Contents
             inData.AddRange(_inData);
 
             // get type
-            this.Type = (byte)inData[15];
+            this.Type = inData[15];
             // Get Timestamp
             this.Timestamp = BCD.ArrayToDateTime(inData.GetRange(8, 6).ToArray(), false).ToLocalTime();
             // get reader id
@@ -134,7 +134,7 @@ namespace caltatra.MPC.Contents
             Entry _e_Uid = new Entry();
             _e_Uid.CMDInfo = "UID";
             _e_Uid.Counter = 0;
-            _e_Uid.Data.AddRange(inData.GetRange(0, 8).ToArray());
+            _e_Uid.Data.AddRange(inData.GetRange(0, 8));
             _e_Uid.Format = 0x10;
             this.EntryList.Add(_e_Uid);
 
@@ -144,7 +144,7 @@ namespace caltatra.MPC.Contents
                 Entry _e_Temp = new Entry();
                 _e_Temp.CMDInfo = "Temperature";
                 _e_Temp.Counter = 1;
-                _e_Temp.Data.AddRange(inData.GetRange(16, 2).ToArray());
+                _e_Temp.Data.AddRange(inData.GetRange(16, 2));
                 _e_Temp.Format = 0x1;
                 this.EntryList.Add(_e_Temp);
             }

@@ -64,11 +64,11 @@ namespace caltatra.MPC.Contents
 
             // Entry Info (0-3) -------------------------------------------------
             // Get counter
-            Counter = (byte)buffer[0];
+            Counter = buffer[0];
             // Get Format
-            Format = (byte)buffer[2];
+            Format = buffer[2];
             // Get Status
-            Status = (byte)buffer[3];
+            Status = buffer[3];
             // Delete first 4 bytes
             buffer.RemoveRange(0, 4);
             // ------------------------------------------------------------------

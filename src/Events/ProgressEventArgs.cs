@@ -23,9 +23,9 @@ namespace caltatra.MPC.Events
             set
             {
                 if (value > 100)
-                    this.m_percentage = (int)100;
+                    this.m_percentage = 100;
                 else if (value < 0)
-                    this.m_percentage = (int)0;
+                    this.m_percentage = 0;
                 else
                     this.m_percentage = value;
             }
