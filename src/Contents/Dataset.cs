@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using caltatra.DevTools.Converter;
+using caltatra.MPC.MPCParameters;
 
 namespace caltatra.MPC.Contents
 {
@@ -115,7 +116,7 @@ namespace caltatra.MPC.Contents
         public Dataset(int _readerID, byte[] _inData)
             : this()
         {
-            if (_inData.Length != 16 && _inData.Length != 32)
+            if (_inData.Length != POCKETminiConstants.DatasetLength_UID && _inData.Length != POCKETminiConstants.DatasetLength_UID_Temp)
                 throw new Exception("Not enough bytes");
 
             List<byte> inData = new List<byte>();

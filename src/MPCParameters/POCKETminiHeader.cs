@@ -193,9 +193,9 @@ namespace caltatra.MPC.MPCParameters
                 switch (OperationMode)
                 {
                     case 0:
-                        return BytesUsed / 16;
+                        return BytesUsed / POCKETminiConstants.DatasetLength_UID;
                     case 1:
-                        return BytesUsed / 32;
+                        return BytesUsed / POCKETminiConstants.DatasetLength_UID_Temp;
                     default:
                         return 0;
                 }
